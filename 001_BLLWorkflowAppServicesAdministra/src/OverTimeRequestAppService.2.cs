@@ -2,23 +2,18 @@ using BLL.Workflow._IAppServices;
 using BLL.Workflow._IAppServices.AdministrativeRequests;
 using BLL.Workflow.Common;
 using DAL.Workflow;
-using DAL.Workflow.Repositories.AdministrativeRequests;
 using Models.Workflow.AdministrativeRequests.Dto;
 using SST.ArchitectureBase.Uow;
 using System.Collections.Generic;
 using System;
 using System.Threading.Tasks;
 
-using DAL.Workflow.Repositories;
 using Models.Workflow;
 using SST.ExtensionMethods.Collections;
 using SST.ArchitectureBase.Repositories;
 using SST.ExtensionMethods.CommonConstants;
 using SST.ExtensionMethods.Paging;
-using SST.Exceptions.UserFriendlyExceptions;
 using Models.Workflow.AdministrativeRequests;
-using SST.ArchitectureBase.Contracts;
-using DAL.Workflow.Repositories.Workflow;
 using Models.BasicData;
 using System.Linq;
 

@@ -1,12 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using SST.Dapper;
 using AutoMapper;
-using DAL.BasicData;
-using DAL.BasicData.AdministrativeRequests;
 using DAL.Workflow;
-using DAL.WFCommon;
 using Microsoft.EntityFrameworkCore;
 using Models.Workflow;
 using SST.ExtensionMethods;

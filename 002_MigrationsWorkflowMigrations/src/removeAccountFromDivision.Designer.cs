@@ -12,5 +12,14 @@ namespace Migrations.Workflow.Migrations
     [Migration("20230719104406_removeAccountFromDivision")]
     public partial class removeAccountFromDivision : Migration
     {
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity("Division", b =>
+            {
+                b.Property<int>("Id");
+                b.Property<string>("Name");
+                b.ToTable("Division");
+            });
+        }
     }
 }

@@ -4,9 +4,16 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Migrations.Workflow.Migrations
 {
-    [DbContext(typeof(WorkflowContext))]
-    [Migration("20230719104406_removeAccountFromDivision")]
     public partial class removeAccountFromDivision : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(name: "AccountId", table: "Division");
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<int>(name: "AccountId", table: "Division", nullable: true);
+        }
     }
 }
