@@ -46,12 +46,10 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
 
             var query = search.GetSearchResult(result);
 
-            bool displayUserName = search.DisplayUserName;
-            
             // Name replacement happens after paging, so only the rows on this page trigger a
             // FindEmployeeName call, one call per row.
             PagingResult<OverTimeRequestGridDto> paging = await query.GetPagingAsync();
-            if (displayUserName)
+            if (search.DisplayUserName)
             {
                 foreach (OverTimeRequestGridDto item in paging.Items)
                 {
@@ -69,12 +67,10 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
         {
             // This reads only search.Id; the other search fields play no part in the lookup.
             OverTimeRequestMaster request = this.GetRequestDto<OverTimeRequestMaster>(search.Id);
-            var result = new CommonRequestStatusDetails<OverTimeRequestDetailsDto>
+            return new CommonRequestStatusDetails<OverTimeRequestDetailsDto>
             {
                 Request = request.MapTo<OverTimeRequestDetailsDto>()
             };
-
-            return result;
         }
     }
 }
